@@ -103,10 +103,10 @@ namespace CYVOVAN.Mobile.ePOD
             //Select the intial view
             switch(state)
             {
-                case AccountStateResponse.NeedsToRegister:
+                case AccountStateResponse.Needs_Registration:
                 Mvx.RegisterSingleton<IMvxAppStart>(new MvxAppStart<RegisterDeviceViewModel>());
                 break;
-                case AccountStateResponse.Approved:
+                case AccountStateResponse.Needs_Activation:
                 Mvx.RegisterSingleton<IMvxAppStart>(new MvxAppStart<AlreadyRegisteredViewModel>());
                 break;
                 case AccountStateResponse.Training:
@@ -114,13 +114,13 @@ namespace CYVOVAN.Mobile.ePOD
                 // what makes that screen behave differently.
                 Mvx.RegisterSingleton<IMvxAppStart>(new MvxAppStart<AlreadyRegisteredViewModel>());
                 break;
-                case AccountStateResponse.NewPassword:
+                case AccountStateResponse.Needs_PasswordChanged:
                 Mvx.RegisterSingleton<IMvxAppStart>(new MvxAppStart<NewPasswordViewModel>());
                 break;
-                case AccountStateResponse.PasswordExists:
+                case AccountStateResponse.Needs_Login:
                 Mvx.RegisterSingleton<IMvxAppStart>(new MvxAppStart<LoginViewModel>());
                 break;
-                // Error and any state not listed here land on the retry screen.
+                // Failed and any state not listed here land on the retry screen.
                 default:
                 Mvx.RegisterSingleton<IMvxAppStart>(new MvxAppStart<TryAgainLoginViewModel>());
                 break;
@@ -134,7 +134,7 @@ namespace CYVOVAN.Mobile.ePOD
         public AccountStateResponse CheckServerForDeviceStatus()
         {
             // Every failure in this method, including the bad status code thrown below, collapses
-            // to AccountStateResponse.Error instead of propagating.
+            // to AccountStateResponse.Failed instead of propagating.
             try{
                 //Initialize the HTTP Client
                 HttpClient client = new HttpClient();
@@ -231,7 +231,7 @@ namespace CYVOVAN.Mobile.ePOD
                 if((int)response.StatusCode != 200)
                 {
                     // If both attempts threw, response is still null; the dereference here then
-                    // fails and the outer catch returns Error.
+                    // fails and the outer catch returns Failed.
                     throw new Exception("Bad Status Code");
                 }
 
@@ -243,7 +243,7 @@ namespace CYVOVAN.Mobile.ePOD
                 return Tools.deserialize_json<AccountStateResponse>(content.Replace("\\", ""));
 
             }catch( Exception ){
-                return AccountStateResponse.Error;
+                return AccountStateResponse.Failed;
             }
         }
     }

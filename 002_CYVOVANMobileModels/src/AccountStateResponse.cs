@@ -14,6 +14,11 @@ namespace CYVOVAN.Mobile.Models
         /// <summary>
         /// Apple Mobile Devices (e.g. and the user is using an iphone, ipad, etc.) need to be approved in the Web App.
         /// </summary>
-        NEEDS_IOS_APPROVED = 4
+        NEEDS_IOS_APPROVED = 4,
+
+        /// <summary>
+        /// The training service answers this for every device; the app then runs as a fixed training user.
+        /// </summary>
+        Training = 5
     }
 }

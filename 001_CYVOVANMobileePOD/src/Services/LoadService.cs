@@ -440,7 +440,7 @@ namespace CYVOVAN.Mobile.ePOD.Services
 					AcceptSignature = new Image64 { base64 = acceptSig },
 					RejectSignature = new Image64() { base64 = rejectSig },
 					DealerDeliveryReceipt = new Image64() { base64 = dealerDeliveryReceipt },
-					SignatureTypeId = SignatureTypes.CustomerSignature,
+					SignatureTypeId = SignatureTypes.Dealer_Signature,
                     SignorName = signorName,
 					MobileGroupByKey = mobileGroupByKey,
 					KeptCashAmount = kepCashAmount,

@@ -1,4 +1,3 @@
-using MvvmCross.Platform.Platform;
 using MvvmCross.Platform.IoC;
 using MvvmCross.Core.ViewModels;
 using CYVOVAN.Mobile.ePOD.ViewModels.Base;

@@ -1,7 +1,5 @@
-using MvvmCross.Platform.Core;
 using MvvmCross.Platform.IoC;
 using MvvmCross.Core.ViewModels;
-using CYVOVAN.Mobile.ePOD.BLL;
 using CYVOVAN.Mobile.ePOD.Utility;
 using CYVOVAN.Mobile.ePOD.ViewModels.Base;
 using CYVOVAN.Mobile.Models;

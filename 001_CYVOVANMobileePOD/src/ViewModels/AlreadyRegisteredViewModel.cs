@@ -1,7 +1,6 @@
 using System;
 using CYVOVAN.Mobile.Models;
 using CYVOVAN.Mobile.ePOD.ViewModels.Base;
-using CYVOVAN.Mobile.ePOD.BLL;
 using CYVOVAN.Mobile.ePOD.Utility;
 using Acr.UserDialogs;
 

@@ -4,7 +4,7 @@ using Acr.UserDialogs;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
 using CYVOVAN.Mobile.ePOD.Interfaces;
-using CYVOVAN.Mobile.ePOD.Utility.Tools;
+using CYVOVAN.Mobile.ePOD.Utility;
 using CYVOVAN.Mobile.ePOD.ViewModels.Base;
 using CYVOVAN.Mobile.Models;
 using CYVOVAN.Mobile.Models.Models;

@@ -6,7 +6,7 @@ using Acr.UserDialogs;
 using MvvmCross.Core.ViewModels;
 using Plugin.DeviceInfo;
 using Plugin.Settings;
-using CYVOVAN.Mobile.ePOD.Utility.Tools;
+using CYVOVAN.Mobile.ePOD.Utility;
 using CYVOVAN.Mobile.ePOD.ViewModels.Base;
 
 namespace CYVOVAN.Mobile.ePOD.ViewModels

@@ -3,7 +3,7 @@ using System.Linq;
 using Acr.UserDialogs;
 using MvvmCross.Core.ViewModels;
 using CYVOVAN.Mobile.ePOD.Interfaces;
-using CYVOVAN.Mobile.ePOD.Utility.Tools;
+using CYVOVAN.Mobile.ePOD.Utility;
 using CYVOVAN.Mobile.ePOD.ViewModels.Base;
 using CYVOVAN.Mobile.Models;
 

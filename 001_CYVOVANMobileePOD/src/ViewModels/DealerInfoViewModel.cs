@@ -1,5 +1,5 @@
 using MvvmCross.Core.ViewModels;
-using CYVOVAN.Mobile.ePOD.Utility.Tools;
+using CYVOVAN.Mobile.ePOD.Utility;
 using CYVOVAN.Mobile.ePOD.ViewModels.Base;
 using CYVOVAN.Mobile.Models;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using CYVOVAN.Mobile.ePOD.ViewModels.Base;
-using CYVOVAN.Mobile.Shared.Interfaces;
 using Acr.UserDialogs;
 using CYVOVAN.Mobile.Models;
 using CYVOVAN.Mobile.ePOD.Utility;

@@ -3,7 +3,6 @@ using Acr.UserDialogs;
 using MvvmCross.Core.ViewModels;
 using Plugin.Settings.Abstractions;
 using CYVOVAN.Mobile.Models;
-using CYVOVAN.Mobile.ePOD.Interfaces.iOS;
 using CYVOVAN.Mobile.ePOD.Utility;
 using CYVOVAN.Mobile.ePOD.ViewModels.Base;
 

@@ -411,21 +411,21 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
 				DialogService.ShowLoading ("Loading...");
 
 				TruckDispatchStatusType nextStatus;
-				// Waiting Dispatch and Dispatch Ready move to Intransit. Any other status text
-				// moves to Dispatched.
+				// Waiting Dispatch and Dispatch Ready move to LOAD_DISPATCHED. Any other status text
+				// moves to LOAD_DISPATCHED too.
 				if (LoadDetails.LoadStatus.Equals("Waiting Dispatch") || LoadDetails.LoadStatus.Equals("Dispatch Ready"))
 				{
-					nextStatus = TruckDispatchStatusType.Intransit;
+					nextStatus = TruckDispatchStatusType.LOAD_DISPATCHED;
 				}
 				else
 				{
-					nextStatus = TruckDispatchStatusType.Dispatched;
+					nextStatus = TruckDispatchStatusType.LOAD_DISPATCHED;
 				}
 
 				// The server returns the whole updated load. The setter also rebuilds HeaderTitle,
 				// and the image links and lists below have to be redone against the new object.
 				LoadDetails = await LoadService.ChangeLoadStatus(LoadDetails.TruckDispatchId, System.DateTime.UtcNow, nextStatus);
-				if (nextStatus == TruckDispatchStatusType.Intransit && loadDetails.IsGateSignature == true) {
+				if (nextStatus == TruckDispatchStatusType.LOAD_DISPATCHED && loadDetails.IsGateSignature == true) {
 					ShowViewModel<SelectLoadViewModel> ();
 				}
 
@@ -524,11 +524,11 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
 				TruckDispatchStatusType nextStatus;
 				if (LoadDetails.LoadStatus.Equals("Waiting Dispatch") || LoadDetails.LoadStatus.Equals("Dispatch Ready"))
 				{
-					nextStatus = TruckDispatchStatusType.Intransit;
+					nextStatus = TruckDispatchStatusType.LOAD_DISPATCHED;
 				}
 				else
 				{
-					nextStatus = TruckDispatchStatusType.Dispatched;
+					nextStatus = TruckDispatchStatusType.LOAD_DISPATCHED;
 				}
 
 				LoadDetails = await LoadService.ChangeLoadStatus(LoadDetails.TruckDispatchId, System.DateTime.UtcNow, nextStatus);

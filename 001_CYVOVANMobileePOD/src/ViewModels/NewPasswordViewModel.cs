@@ -13,10 +13,10 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
 
         public override void Submit(){
             // The four digits travel to the confirm screen as plain text under the
-            // BcryptHashedPass parameter name; the input is cleared so that screen starts empty.
+            // password parameter name; the input is cleared so that screen starts empty.
             var Passcode = new string(CoreChars.ToArray());
             CoreChars.Clear();
-            ShowViewModel<ConfirmPasswordViewModel>(new { BcryptHashedPass = Passcode });
+            ShowViewModel<ConfirmPasswordViewModel>(new { password = Passcode });
         }
 
         

@@ -60,13 +60,13 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
             // Any type not matched here falls back to the signature screen, so unknown types still
             // get a resolution path.
             switch (actionNotification.NotificationTypeID){
-                case (int)Tools.NotificationType.Driver_Signature_Request:
+                case (int)NotificationType.SIGNATURE:
                     ShowViewModel<GrabNotificationSignatureViewModel>(ActionNotification);
                     break;
-                case (int)Tools.NotificationType.Photo_Request:
+                case (int)NotificationType.PICTURE:
                     ShowViewModel<CaptureNotificationImageViewModel>(ActionNotification);
                     break;
-                case (int)Tools.NotificationType.Acknowledgement_With_No_Response:
+                case (int)NotificationType.ACK_ONLY:
                     SaveAckOnly();
                     break;
                 default:
@@ -130,7 +130,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
             // Only notifications with the acknowledgement-or-completion priority count as
             // required; for example 5 notifications with 2 such give the header "Notifications 5
             // Completion Required 2".
-            requiredNotificationCount = Tools.UserInfo.Notifications.Where(x => x.NotificationPriorityTypeID == (int)Tools.PriorityType.Acknowledgement_Or_Completion_Required).Count();
+            requiredNotificationCount = Tools.UserInfo.Notifications.Where(x => x.NotificationPriorityTypeID == (int)NotificationPriorityType.REQUIRED).Count();
             HeaderTitle = String.Format("Notifications {0} Completion Required {1}", Tools.UserInfo.Notifications.Count.ToString(), requiredNotificationCount.ToString());
             // Assigns a fresh collection first, so the binding is told once and then receives each
             // item through collection-changed events.

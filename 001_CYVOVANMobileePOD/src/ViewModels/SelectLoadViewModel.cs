@@ -7,14 +7,11 @@ using System.Linq;
 using MvvmCross.Core.ViewModels;
 using CYVOVAN.Mobile.ePOD.Utility;
 using System.Threading.Tasks;
-using CYVOVAN.Mobile.ePOD.Logging;
 using CYVOVAN.Mobile.ePOD.ViewModels.Base;
-using CYVOVAN.Mobile.Models.Geolocator;
 using Acr.UserDialogs;
 using Plugin.Geolocator.Abstractions;
 using Plugin.Settings;
 using Plugin.Settings.Abstractions;
-using CYVOVAN.Mobile.Models.Models.GSONModels;
 using CYVOVAN.Mobile.Models.Models;
 using CYVOVAN.Mobile.Models.Responses;
 using Plugin.Geolocator;
@@ -419,10 +416,10 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
             {
                 DialogService.ShowLoading("Loading...");
                 // The target status is recomputed from the selected load. On this path that load
-                // is always waiting, so it always resolves to Dispatched.
+                // is always waiting, so it always resolves to LOAD_DISPATCHED.
                 var response = await loadService.ChangeLoadStatusOnLoadList(SelectedLoad.TruckDispatchId,
                    DateTime.UtcNow,
-                   (SelectedLoad.TruckDispatchStatusTypeId == 1 || SelectedLoad.TruckDispatchStatusTypeId == 8) ? TruckDispatchStatusType.Dispatched : TruckDispatchStatusType.Delivered,
+                   (SelectedLoad.TruckDispatchStatusTypeId == 1 || SelectedLoad.TruckDispatchStatusTypeId == 8) ? TruckDispatchStatusType.LOAD_DISPATCHED : TruckDispatchStatusType.DELIVERED,
                    LoginService.GetCurrentUser().CenterId);
                 // The server's reply replaces the whole list, which refreshes the counts and
                 // resets the selection to the first load.

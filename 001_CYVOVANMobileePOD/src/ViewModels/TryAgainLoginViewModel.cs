@@ -1,6 +1,5 @@
 using Acr.UserDialogs;
 using MvvmCross.Core.ViewModels;
-using MvvmCross.Platform.Platform;
 using CYVOVAN.Mobile.ePOD.ViewModels.Base;
 using Plugin.DeviceInfo.Abstractions;
 using Plugin.Settings.Abstractions;

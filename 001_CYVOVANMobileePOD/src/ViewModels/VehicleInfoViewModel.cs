@@ -85,7 +85,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
 			{
 				bRemovableFromLoad = Parent.LoadDetails.CanDamagedVINBeRemovedFromLoad;
 			}
-			ShowViewModel<InspectionViewModel>(new { Vehicle.VehicleId, Vehicle.VIN, Vehicle.Model, bRemovableFromLoad, Parent });
+			ShowViewModel<InspectionViewModel>(new { Vehicle.VehicleId, Vehicle.VIN, Vehicle.Model, canBeRemovedFromLoad = bRemovableFromLoad, Parent });
 		}
 
 		public MvxCommand OnDeleteVehicle => onDeleteVehicle ?? (onDeleteVehicle = new MvxCommand(CallParentDeleteVehicle));

@@ -89,19 +89,19 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels.Base
 		{
 			switch (state)
 			{
-				case AccountStateResponse.MatchingNotRegistered:
+				case AccountStateResponse.Needs_Registration:
 					ShowViewModel<RegisterDeviceViewModel>();
 					break;
 
-				case AccountStateResponse.Registered:
+				case AccountStateResponse.Needs_Activation:
 					ShowViewModel<AlreadyRegisteredViewModel>();
 					break;
 
-				case AccountStateResponse.RegisteredRequireNewPin:
+				case AccountStateResponse.Needs_PasswordChanged:
 					ShowViewModel<NewPasswordViewModel>();
 					break;
 
-				case AccountStateResponse.PasswordVerified:
+				case AccountStateResponse.Needs_Login:
 					ShowViewModel<LoginViewModel>();
 					break;
 				default:
