@@ -59,13 +59,14 @@ namespace CYVOVAN.Mobile.ePOD.Tests
     {
         readonly WebApplication office;
         readonly CountingContext context = new CountingContext();
+        readonly string settingsFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "epod-test-" + Guid.NewGuid() + ".json");
         protected readonly string ApiUrl;
         protected readonly BackOfficeData Data;
         protected static UserDialogs Dialogs => UserDialogs.Instance;
 
         protected AppTest(bool training = false)
         {
-            Environment.SetEnvironmentVariable("EPOD_SETTINGS_FILE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "epod-test-" + Guid.NewGuid() + ".json"));
+            Environment.SetEnvironmentVariable("EPOD_SETTINGS_FILE", settingsFile);
             office = BackOfficeServer.Build(training ? new[] { "--urls", "http://127.0.0.1:0", "--training" } : new[] { "--urls", "http://127.0.0.1:0" });
             office.StartAsync().GetAwaiter().GetResult();
             ApiUrl = office.Urls.First() + "/API/";
@@ -136,6 +137,7 @@ namespace CYVOVAN.Mobile.ePOD.Tests
         {
             office.StopAsync().GetAwaiter().GetResult();
             ((IDisposable)office).Dispose();
+            System.IO.File.Delete(settingsFile);
         }
     }
 }
