@@ -43,8 +43,7 @@ namespace ZXing.Mobile
             var reader = new BarcodeReaderGeneric
             {
                 AutoRotate = options.AutoRotate ?? false,
-                TryInverted = options.TryInverted,
-                Options = new DecodingOptions { PossibleFormats = options.PossibleFormats, TryHarder = options.TryHarder ?? false }
+                Options = new DecodingOptions { PossibleFormats = options.PossibleFormats, TryHarder = options.TryHarder ?? false, TryInverted = options.TryInverted }
             };
             return Task.FromResult(reader.Decode(new RGBLuminanceSource(pixels, width, height, RGBLuminanceSource.BitmapFormat.BGRA32)));
         }
