@@ -62,9 +62,10 @@ namespace BackOffice
                 var request = JsonConvert.DeserializeObject<TRequest>(body);
                 int status = 200;
                 string answer;
+                var baseRequest = request as BaseRequest;
                 try
                 {
-                    if (request is BaseRequest baseRequest)
+                    if (baseRequest != null)
                     {
                         var results = new List<ValidationResult>();
                         if (!Validator.TryValidateProperty(baseRequest.CurrentUser, new ValidationContext(baseRequest) { MemberName = nameof(BaseRequest.CurrentUser) }, results))
@@ -72,11 +73,11 @@ namespace BackOffice
                     }
                     lock (Data)
                     {
-                        if (request is BaseRequest located && located.CurrentLocation != null)
+                        if (baseRequest?.CurrentLocation != null)
                         {
-                            var user = Data.Users.FirstOrDefault(u => u.User.UserId == located.CurrentUser.UserId);
+                            var user = Data.Users.FirstOrDefault(u => u.User.UserId == baseRequest.CurrentUser.UserId);
                             if (user != null)
-                                user.LastLocation = located.CurrentLocation;
+                                user.LastLocation = baseRequest.CurrentLocation;
                         }
                         answer = JsonConvert.SerializeObject(handle(request, context));
                     }
