@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Threading.Tasks;
 using CYVOVAN.Mobile.ePOD.Utility;
 using CYVOVAN.Mobile.ePOD.ViewModels;
 using MvvmCross.Platform;
@@ -62,6 +64,21 @@ namespace CYVOVAN.Mobile.ePOD.Tests
             Act(() => screen.OnAddVehicleCommand.Execute(null));
             Assert.Equal(1001, Vehicle(7).TruckDispatchId);
             Assert.Equal(3, Data.Loads.Count);
+        }
+
+        sealed class DeniedCamera : IMobileBarcodeScanner
+        {
+            public Task<Result> Scan(MobileBarcodeScanningOptions options) => Task.FromException<Result>(new UnauthorizedAccessException("Camera permission denied"));
+        }
+
+        [Fact]
+        public void ACameraThatCannotOpenAlerts()
+        {
+            LogIn();
+            Mvx.RegisterSingleton<IMobileBarcodeScanner>(new DeniedCamera());
+            Show<AddVehicleViewModel>();
+            Act(() => Top<AddVehicleViewModel>().OnScanVINCommand.Execute(null));
+            Assert.Equal(new[] { "Camera permission denied" }, Alerts);
         }
 
         [Fact]

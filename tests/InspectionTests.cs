@@ -44,11 +44,11 @@ namespace CYVOVAN.Mobile.ePOD.Tests
             Assert.Equal("", screen.Description);
 
             NewDamage(screen, 2, 3, 2);
-            screen.Description = "Bent antenna";
+            screen.Description = "Bent 12\" antenna";
             screen.Base64 = "dG4=";
             screen.FullSizeBase64 = "ZnVsbA==";
             Act(() => screen.OnSubmitCommand.Execute(null));
-            var saved = Data.Inspections.Single(i => i.InspectionDesc == "Bent antenna");
+            var saved = Data.Inspections.Single(i => i.InspectionDesc == "Bent 12\" antenna");
             Assert.Equal(5, saved.VehicleId);
             Assert.NotEqual(0, saved.InspectionId);
             Assert.Equal("ZnVsbA==", saved.InspectionImages.Single().base64);
@@ -62,7 +62,9 @@ namespace CYVOVAN.Mobile.ePOD.Tests
             var screen = OpenInspections(1003, 5);
             NewDamage(screen, 2, 3, 2);
             Act(() => screen.OnSubmitCommand.Execute(null));
-            Assert.Equal(new[] { "New Inspections with Damage indicated must have 1 picture." }, Alerts);
+            Act(() => screen.OnPrevCommand.Execute(null));
+            Act(() => screen.OnSubmitCommand.Execute(null));
+            Assert.Equal(Enumerable.Repeat("New Inspections with Damage indicated must have 1 picture.", 2), Alerts);
             Assert.Single(Data.Inspections);
             Assert.Same(screen, Top<InspectionViewModel>());
         }

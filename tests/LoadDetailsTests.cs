@@ -95,6 +95,14 @@ namespace CYVOVAN.Mobile.ePOD.Tests
         public void NextStatusOfAGateLoadOpensTheGateSignature()
         {
             var details = OpenDetails(1002);
+            var gateLoad = Data.Loads[1];
+            Data.Loads.Remove(gateLoad);
+            Dialogs.AnswerConfirm(true);
+            Act(() => details.OnNextStatus.Execute(null));
+            Assert.Equal(new[] { "Load not found" }, Alerts);
+            Assert.DoesNotContain(MvxPresenter.Screens, s => s is GrabGateSignatureViewModel);
+
+            Data.Loads.Insert(1, gateLoad);
             Dialogs.AnswerConfirm(true);
             Act(() => details.OnNextStatus.Execute(null));
             Top<GrabGateSignatureViewModel>();

@@ -46,6 +46,13 @@ namespace CYVOVAN.Mobile.ePOD.Tests
         {
             Driver.User.Notifications.RemoveAt(0);
             var screen = OpenNotifications();
+            var acknowledgement = Driver.User.Notifications.Single();
+            Driver.User.Notifications.Clear();
+            Resolve(screen, 2);
+            Assert.Equal(new[] { "Notification not found" }, Alerts);
+            Assert.Same(screen, Top<NotificationViewModel>());
+
+            Driver.User.Notifications.Add(acknowledgement);
             Resolve(screen, 2);
             Assert.Equal(2, Driver.Resolved.Single().NotificationID);
             Assert.Empty(Tools.UserInfo.Notifications);

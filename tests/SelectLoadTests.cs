@@ -80,6 +80,14 @@ namespace CYVOVAN.Mobile.ePOD.Tests
         {
             var loads = OpenLoads();
             Act(() => loads.OpenLoad(loads.LoadList[1]));
+            var gateLoad = Data.Loads[1];
+            Data.Loads.Remove(gateLoad);
+            Dialogs.AnswerConfirm(true);
+            Act(() => loads.OnOpenLoadDetailsCommand.Execute(null));
+            Assert.Equal(new[] { "Load not found" }, Alerts);
+            Assert.DoesNotContain(MvxPresenter.Screens, s => s is GrabGateSignatureViewModel);
+
+            Data.Loads.Insert(1, gateLoad);
             Dialogs.AnswerConfirm(true);
             Act(() => loads.OnOpenLoadDetailsCommand.Execute(null));
             Assert.NotNull(Tools.CurrentDamageList);

@@ -44,22 +44,19 @@ namespace CYVOVAN.Mobile.ePOD.Services
 					try
 					{
 						// Before the second attempt, the metadata is switched using this method's
-						// name. A failure on the second attempt is swallowed, and respServices
-						// keeps its default-constructed value.
+						// name. A failure on the second attempt reaches the caller.
 						Tools.SetAlternateMetaData("LoadService.GetLoads");
 						respServices = await Tools.rest_client(Tools.url_endpoint + "Load", "POST", req);						
 					}                 
 					catch
 					{
+						throw;
 					}	
 				}
 					
-				// When both attempts threw, this check sees the default RestResponseModel, so its
-				// status_code decides the outcome. The caller then gets "Invalid Load" instead of
-				// the network exception.
 				if (respServices.status_code == 200)
 				{
-					return Tools.deserialize_json<LoadListModel>(respServices.response_body.Replace("\\", ""));
+					return Tools.deserialize_json<LoadListModel>(respServices.response_body);
 				}
 				// Any status other than 200 ends up here with a fixed message. The response body
 				// is not passed on.
@@ -102,12 +99,13 @@ namespace CYVOVAN.Mobile.ePOD.Services
 					}                 
 					catch
 					{
+						throw;
 					}	
 				}
 				
 				if (respServices.status_code == 200)
 				{
-					return Tools.deserialize_json<LoadDetailsModel>(respServices.response_body.Replace("\\", ""));
+					return Tools.deserialize_json<LoadDetailsModel>(respServices.response_body);
 				}
 				throw new Exception("Invalid Load");
 							
@@ -151,12 +149,13 @@ namespace CYVOVAN.Mobile.ePOD.Services
 					}                 
 					catch
 					{
+						throw;
 					}	
 				}
 
 				if(respServices.status_code == 200)
 				{
-					return Tools.deserialize_json<AddVehicleToLoadResponse>(respServices.response_body.Replace("\\", ""));
+					return Tools.deserialize_json<AddVehicleToLoadResponse>(respServices.response_body);
 				}
 				else if(respServices.status_code == 404)
 				{
@@ -213,12 +212,13 @@ namespace CYVOVAN.Mobile.ePOD.Services
 					}                 
 					catch
 					{
+						throw;
 					}	
 				}
 				
 				if (respServices.status_code == 200)
 				{
-					return Tools.deserialize_json<LoadDetailsModel>(respServices.response_body.Replace("\\", ""));
+					return Tools.deserialize_json<LoadDetailsModel>(respServices.response_body);
 				}
 				throw new Exception(respServices.response_body);
 					
@@ -311,12 +311,13 @@ namespace CYVOVAN.Mobile.ePOD.Services
 					}                 
 					catch
 					{
+						throw;
 					}	
 				}
 				
 				if (respServices.status_code == 200)
 				{
-					return Tools.deserialize_json<Lookups>(respServices.response_body.Replace("\\", ""));
+					return Tools.deserialize_json<Lookups>(respServices.response_body);
 				}
 				throw new Exception(respServices.response_body);
 				
@@ -358,6 +359,7 @@ namespace CYVOVAN.Mobile.ePOD.Services
 					}                 
 					catch
 					{
+						throw;
 					}	
 				}
 				
@@ -407,12 +409,13 @@ namespace CYVOVAN.Mobile.ePOD.Services
                     }
                     catch
                     {
+                        throw;
                     }
                 }
 
                 if (respServices.status_code == 200)
                 {
-                    return Tools.deserialize_json<LoadListModel>(respServices.response_body.Replace("\\", ""));
+                    return Tools.deserialize_json<LoadListModel>(respServices.response_body);
                 }
                 throw new Exception(respServices.response_body);
             }
@@ -466,6 +469,7 @@ namespace CYVOVAN.Mobile.ePOD.Services
 						}                 
 						catch
 						{
+							throw;
 						}
 				}
 				
@@ -506,12 +510,13 @@ namespace CYVOVAN.Mobile.ePOD.Services
 						}                 
 						catch
 						{
+							throw;
 						}
 				}
 				
 				if (respServices.status_code == 200)
 				{
-					return Tools.deserialize_json<InspectionPageLookupResponse>(respServices.response_body.Replace("\\", ""));
+					return Tools.deserialize_json<InspectionPageLookupResponse>(respServices.response_body);
 				}
 				throw new Exception(respServices.response_body);
 				
@@ -552,6 +557,7 @@ namespace CYVOVAN.Mobile.ePOD.Services
 					}                 
 					catch
 					{
+						throw;
 					}
 				}
 				if (respServices.status_code == 200)
@@ -593,12 +599,13 @@ namespace CYVOVAN.Mobile.ePOD.Services
 					}                 
 					catch
 					{
+						throw;
 					}
 				}
 				
 				if (respServices.status_code == 200)
 				{
-					return Tools.deserialize_json<InspectionDamageCountResponse>(respServices.response_body.Replace("\\", ""));
+					return Tools.deserialize_json<InspectionDamageCountResponse>(respServices.response_body);
 				}
 				throw new Exception(respServices.response_body);
 						
@@ -641,6 +648,7 @@ namespace CYVOVAN.Mobile.ePOD.Services
 					}                 
 					catch
 					{
+						throw;
 					}
 				}
 				
@@ -682,6 +690,7 @@ namespace CYVOVAN.Mobile.ePOD.Services
 						}                 
 						catch
 						{
+							throw;
 						}
 				}
 				
@@ -725,6 +734,7 @@ namespace CYVOVAN.Mobile.ePOD.Services
 					}                 
 					catch
 					{
+						throw;
 					}
 				}
 				
@@ -786,6 +796,7 @@ namespace CYVOVAN.Mobile.ePOD.Services
 						}                 
 						catch
 						{
+							throw;
 						}
 				}
 				
@@ -828,13 +839,14 @@ namespace CYVOVAN.Mobile.ePOD.Services
 						}                 
 						catch
 						{
+							throw;
 						}
 				}
 
 
 				if (respServices.status_code == 200)
 				{
-					return Tools.deserialize_json<DamageListResponse>(respServices.response_body.Replace("\\", ""));
+					return Tools.deserialize_json<DamageListResponse>(respServices.response_body);
 				}
 				throw new Exception(respServices.response_body);
 			}
@@ -870,18 +882,18 @@ namespace CYVOVAN.Mobile.ePOD.Services
 						//Try to do another way
 						try
 						{
-							// This retry does not call SetAlternateMetaData, so both attempts use
-							// the same metadata.
+							Tools.SetAlternateMetaData("LoadService.GetDamageListByLoad");
 							respServices = await Tools.rest_client(Tools.url_endpoint + "Load/GetDamageListByLoad", "POST", req);						
 						}                 
 						catch
 						{
+							throw;
 						}
 				}
 
 				if (respServices.status_code == 200)
 				{
-					return Tools.deserialize_json<DamageListResponse>(respServices.response_body.Replace("\\", ""));
+					return Tools.deserialize_json<DamageListResponse>(respServices.response_body);
 				}
 				throw new Exception(respServices.response_body);
 			}

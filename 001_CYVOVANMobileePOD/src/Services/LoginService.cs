@@ -85,9 +85,7 @@ namespace CYVOVAN.Mobile.ePOD.Services
 				// its own try.
 				client.Dispose();
 
-				// Backslashes are stripped before deserializing. This also removes any escaped
-				// characters inside string values, not only the escaping around the JSON.
-				return Utility.Tools.deserialize_json<GetMetaDataResponse>(response.Replace(@"\", @""));
+				return Utility.Tools.deserialize_json<GetMetaDataResponse>(response);
 			}
 			catch (Exception e)
 			{
@@ -123,8 +121,7 @@ namespace CYVOVAN.Mobile.ePOD.Services
 
                 RestResponseModel respServices = new RestResponseModel();
                 // Any exception from the first attempt triggers one retry after switching
-                // metadata. If the retry also throws, it is swallowed and respServices keeps its
-                // default value.
+                // metadata. If the retry also throws, its exception reaches the caller.
                 try
                 {
                     respServices = await Utility.Tools.rest_client(Utility.Tools.url_endpoint + "Login", "POST", req);
@@ -138,16 +135,14 @@ namespace CYVOVAN.Mobile.ePOD.Services
                     }
                     catch
                     {
+                        throw;
                     }
 
                 }
 
 
-                // When both attempts threw, the default RestResponseModel is checked here. Unless
-                // its default status is 200, this reports "Invalid login" and not the network
-                // error.
                 if (respServices.status_code == 200) //OK
-                    return Utility.Tools.UserInfo = Utility.Tools.deserialize_json<MobileUserModel>(respServices.response_body.Replace(@"\", @""));
+                    return Utility.Tools.UserInfo = Utility.Tools.deserialize_json<MobileUserModel>(respServices.response_body);
                 else
                     throw new Exception("Invalid login");                
             }
@@ -188,13 +183,14 @@ namespace CYVOVAN.Mobile.ePOD.Services
                     }
                     catch
                     {
+                        throw;
                     }
 
                 }
 
 
                 if (respServices.status_code == 200) //OK
-                    return Utility.Tools.deserialize_json<UserTrucksModel>(respServices.response_body.Replace(@"\", @""));
+                    return Utility.Tools.deserialize_json<UserTrucksModel>(respServices.response_body);
                 else
                     throw new Exception("Invalid trucks");
             }
@@ -235,6 +231,7 @@ namespace CYVOVAN.Mobile.ePOD.Services
                     }
                     catch
                     {
+                        throw;
                     }
 
                 }
@@ -277,6 +274,7 @@ namespace CYVOVAN.Mobile.ePOD.Services
                     }
                     catch
                     {
+                        throw;
                     }
 
                 }
@@ -321,6 +319,7 @@ namespace CYVOVAN.Mobile.ePOD.Services
                     }
                     catch
                     {
+                        throw;
                     }
 
                 }
@@ -362,13 +361,14 @@ namespace CYVOVAN.Mobile.ePOD.Services
                     }
                     catch
                     {
+                        throw;
                     }
 
                 }
 
 
                 if (respServices.status_code == 200) //OK
-                    return Utility.Tools.deserialize_json<MobileUserModel>(respServices.response_body.Replace(@"\", @""));
+                    return Utility.Tools.deserialize_json<MobileUserModel>(respServices.response_body);
                 else
                     throw new Exception("Something went wrong");
             }
@@ -402,6 +402,7 @@ namespace CYVOVAN.Mobile.ePOD.Services
                     }
                     catch
                     {
+                        throw;
                     }
 
                 }
@@ -445,6 +446,7 @@ namespace CYVOVAN.Mobile.ePOD.Services
                     }
                     catch
                     {
+                        throw;
                     }
 
                 }
@@ -487,12 +489,13 @@ namespace CYVOVAN.Mobile.ePOD.Services
                     }
                     catch
                     {
+                        throw;
                     }
 
                 }
 
                 if (respServices.status_code == 200) //OK
-                    return Utility.Tools.deserialize_json<UserNotificationsResponse>(respServices.response_body.Replace(@"\", @""));
+                    return Utility.Tools.deserialize_json<UserNotificationsResponse>(respServices.response_body);
                 else
                     throw new Exception(respServices.response_body);
             }
@@ -533,12 +536,13 @@ namespace CYVOVAN.Mobile.ePOD.Services
                     }
                     catch
                     {
+                        throw;
                     }
 
                 }
 
                 if (respServices.status_code == 200) //OK
-                    return Utility.Tools.deserialize_json<UserNotificationsResponse>(respServices.response_body.Replace(@"\", @""));
+                    return Utility.Tools.deserialize_json<UserNotificationsResponse>(respServices.response_body);
                 else
                     throw new Exception(respServices.response_body);
             }

@@ -62,7 +62,7 @@ namespace CYVOVAN.Mobile.ePOD.Utility
         {
           if (body != null)
           {
-            parameters = serialize_json(body).Replace("\n", "").Replace("\\", "");
+            parameters = serialize_json(body).Replace("\n", "");
           }
         }
         catch(Exception e)
@@ -95,7 +95,7 @@ namespace CYVOVAN.Mobile.ePOD.Utility
           case "DELETE":
               content = new StringContent (parameters, Encoding.UTF8, encoding);
               client.DefaultRequestHeaders.Accept.Add (new MediaTypeWithQualityHeaderValue (encoding));
-              response = await client.DeleteAsync (url);
+              response = await client.SendAsync (new HttpRequestMessage (HttpMethod.Delete, url) { Content = content });
               break;
 
           default: 
@@ -104,6 +104,7 @@ namespace CYVOVAN.Mobile.ePOD.Utility
       }
       catch (Exception httpClientRequestExcption)
       {
+        client.Dispose ();
         if (httpClientRequestExcption.GetType() == typeof(TaskCanceledException)) 
         {            
           throw new Exception("Could not connect to the server. Attempt Timed Out");

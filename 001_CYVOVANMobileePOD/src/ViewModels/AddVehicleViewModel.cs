@@ -328,14 +328,21 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
         /// </summary>
         public async void OnScanVIN_Click()
         {
-            // Uses the scanning options registered in App (Code 39, Code 128 and QR, inverted
-            // images allowed).
-            var result = await Scanner.Scan(Options);
-
-            // A cancelled or empty scan leaves the VIN the user already has.
-            if (result != null && !string.IsNullOrEmpty(result.Text))
+            try
             {
-                VIN = result.Text;
+                // Uses the scanning options registered in App (Code 39, Code 128 and QR, inverted
+                // images allowed).
+                var result = await Scanner.Scan(Options);
+
+                // A cancelled or empty scan leaves the VIN the user already has.
+                if (result != null && !string.IsNullOrEmpty(result.Text))
+                {
+                    VIN = result.Text;
+                }
+            }
+            catch (Exception ex)
+            {
+                DialogService.Alert(ex.Message);
             }
         }
 

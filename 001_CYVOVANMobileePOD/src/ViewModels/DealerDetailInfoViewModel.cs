@@ -90,7 +90,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
             try
             {
                 if ((SelectedDealer.DealerEmail.Trim().Length > 0) && (SelectedDealer.EmailToAdd.Trim().Length > 0)
-                    && SelectedDealer.DealerEmail.ToLower().Contains(SelectedDealer.EmailToAdd.ToLower()))
+                    && SelectedDealer.DealerEmail.ToLower().Split(new[] { ';', ',', ' ' }, StringSplitOptions.RemoveEmptyEntries).Contains(SelectedDealer.EmailToAdd.Trim().ToLower()))
                 {
                     BaseViewModel.DialogService.Alert("That email address already exists for this dealer. Save cancelled", "Duplicate Email", "Ok");
                     return;

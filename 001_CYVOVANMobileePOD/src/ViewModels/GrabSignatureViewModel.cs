@@ -23,15 +23,15 @@ using CYVOVAN.Mobile.Models;
         /// "3A004352". The trailing ", " is stripped.
         /// </summary>
         public string VinList { get {
-                var vins = Parent.Vehicles.Where(x => x.IsAccepted == IsAccepted).Select(x => x.VIN).ToList();
+                var vins = Parent.Vehicles.Where(x => x.IsAccepted == IsAccepted).Select(x => x.VIN.Trim()).ToList();
                 var vinStr = "VINS: ";
 
                 foreach (var vin in vins)
                 {
                     if (vin.Length > 8)
                     {
-                        // The substring start uses the untrimmed length. Trimming first keeps the
-                        // result ending at the last visible character.
+                        // The VINs are trimmed above, so the result ends at the last visible
+                        // character.
                         vinStr += vin.Trim().Substring(vin.Length - 8) + ", ";
                     }
                     else

@@ -194,7 +194,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
             set
             {
                 this.damageType = value;
-                RaisePropertyChanged(() => DamageArea);
+                RaisePropertyChanged(() => DamageType);
             }
         }
 
@@ -524,7 +524,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
                 if (Inspections.Count > 0)
                     if (Inspections[Inspections.Count - 1].DamageAreaId != 1 && !Inspections[Inspections.Count - 1].IsDelete)
                     {
-                        if ((Base64 == noImage || Base64.Length == 0) )
+                        if ((Inspections[Inspections.Count - 1].PrimaryTNImageBase64Data == noImage || Inspections[Inspections.Count - 1].PrimaryTNImageBase64Data.Length == 0) )
                         {
                             DialogService.Alert("New Inspections with Damage indicated must have 1 picture.", "Missing Picture Error", "Ok");
                             return;

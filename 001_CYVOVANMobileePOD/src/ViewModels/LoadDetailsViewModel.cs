@@ -306,8 +306,8 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
 			string message;
 			// For status 1 or 8 with a gate signature, the flow asks for confirmation and
 			// prefetches the damage list into Tools.CurrentDamageList. It then opens the signature
-			// screen and never changes status here. The navigation runs even when the fetch fails,
-			// because it sits after the catch.
+			// screen and never changes status here. A failed fetch alerts and stops before the
+			// navigation.
 			if ((LoadDetails.TruckDispatchStatusTypeId == 1 || LoadDetails.TruckDispatchStatusTypeId == 8) && LoadDetails.IsGateSignature == true)
 			{
 				try
@@ -332,6 +332,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
 				catch (Exception ex) {
 					DialogService.HideLoading ();
 					DialogService.Alert(ex.Message, "Error", "OK");
+					return;
 				}
 
 				ShowViewModel<GrabGateSignatureViewModel> (new { truckDispatchId = LoadDetails.TruckDispatchId });
@@ -379,7 +380,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
 				Tools.SetStoredObject(LoadDetails);
 				if (CrossDeviceInfo.Current.Platform == Platform.Android) {
 					if (Selected != -1) {
-						ShowViewModel<DeliveryAcceptanceMainViewModel> (new { mobileGroupByKey = LoadList[Selected].GetKey() });
+						ShowViewModel<DeliveryAcceptanceMainViewModel> (new { mobileGroupByKey = (LoadList[Selected] as LoadVehicleModel)?.MobileGroupByKey ?? LoadList[Selected].GetKey() });
 					}
 					else {
 						ShowViewModel<DeliveryAcceptanceMainViewModel> ();
@@ -444,7 +445,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
 				// Replacing it also raises LoadList so bound views rebind.
 				LoadList = new ObservableCollection<IKeyValue> ();
 
-				if (LoadDetails.TruckDispatchStatusTypeId == 5 || LoadDetails.TruckDispatchStatusTypeId == 2) {
+				if (LoadDetails.TruckDispatchStatusTypeId == 5 || LoadDetails.TruckDispatchStatusTypeId == 6 || LoadDetails.TruckDispatchStatusTypeId == 2 || !LoadDetails.IsMobileAddVin) {
 					IsAddVisible = false;
 				} else {
 					IsAddVisible = true;
@@ -543,7 +544,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
 
 				LoadList = new ObservableCollection<IKeyValue> ();
 
-				if(LoadDetails.TruckDispatchStatusTypeId == 5 || LoadDetails.TruckDispatchStatusTypeId == 2)
+				if(LoadDetails.TruckDispatchStatusTypeId == 5 || LoadDetails.TruckDispatchStatusTypeId == 6 || LoadDetails.TruckDispatchStatusTypeId == 2 || !LoadDetails.IsMobileAddVin)
 				{
 					IsAddVisible = false;
 				}

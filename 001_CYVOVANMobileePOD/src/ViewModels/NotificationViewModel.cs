@@ -80,9 +80,14 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
         /// screen is reopened with the refreshed list the server returns.
         /// </summary>
         public async void SaveAckOnly(){
-          UserNotificationsResponse response = await LoginService.NotificationResolve(ActionNotification, "");
-          Tools.UserInfo.Notifications = response.Notifications;
-          ShowViewModel<NotificationViewModel>();
+          try {
+            UserNotificationsResponse response = await LoginService.NotificationResolve(ActionNotification, "");
+            Tools.UserInfo.Notifications = response.Notifications;
+            ShowViewModel<NotificationViewModel>();
+          }
+          catch (Exception x) {
+            DialogService.Alert(x.Message, "Error", "OK");
+          }
         }
         private ObservableCollection<Notification> notificationList;
 

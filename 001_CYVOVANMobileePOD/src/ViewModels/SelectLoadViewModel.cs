@@ -382,11 +382,12 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
                     {
                         DialogService.HideLoading();
                         DialogService.Alert(ex.Message, "Error", "OK");
+                        return;
                     }
 
 
-                    // Reached even when fetching damages failed, so the signature screen may open
-                    // with an older cached damage list.
+                    // Reached only when the damage list was fetched, so the signature screen never
+                    // opens with an older cached one.
                     ShowViewModel<GrabGateSignatureViewModel>(new { truckDispatchId = SelectedLoad.TruckDispatchId });
                 }
                 else
