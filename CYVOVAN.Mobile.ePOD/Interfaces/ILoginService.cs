@@ -27,7 +27,7 @@ namespace CYVOVAN.Mobile.ePOD.Interfaces
 
         Task<UserTrucksModel> GetUserTrucks(int? ownerOperatorId);
 
-        Task<bool> SendMesssageToUser(string message, int userId);
+        Task<bool> SendMessageToUser(string message, int userId);
 
         Task<bool> SendMessageToTruck(string message, int truckId);
 

@@ -41,17 +41,10 @@ namespace CYVOVAN.Mobile.ePOD.Services
 				catch
 				{
 					//Try to do another way
-					try
-					{
-						// Before the second attempt, the metadata is switched using this method's
-						// name. A failure on the second attempt reaches the caller.
-						Tools.SetAlternateMetaData("LoadService.GetLoads");
-						respServices = await Tools.rest_client(Tools.url_endpoint + "Load", "POST", req);						
-					}                 
-					catch
-					{
-						throw;
-					}	
+					// Before the second attempt, the metadata is switched using this method's
+					// name. A failure on the second attempt reaches the caller.
+					Tools.SetAlternateMetaData("LoadService.GetLoads");
+					respServices = await Tools.rest_client(Tools.url_endpoint + "Load", "POST", req);						
 				}
 					
 				if (respServices.status_code == 200)
@@ -92,15 +85,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
 				catch
 				{
 					//Try to do another way
-					try
-					{
-						Tools.SetAlternateMetaData("LoadService.GetLoadDetails");
-						respServices = await Tools.rest_client(Tools.url_endpoint + "Load/GetLoadDetails", "POST", req);						
-					}                 
-					catch
-					{
-						throw;
-					}	
+					Tools.SetAlternateMetaData("LoadService.GetLoadDetails");
+					respServices = await Tools.rest_client(Tools.url_endpoint + "Load/GetLoadDetails", "POST", req);						
 				}
 				
 				if (respServices.status_code == 200)
@@ -142,15 +128,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
 				catch
 				{
 					//Try to do another way
-					try
-					{
-						Tools.SetAlternateMetaData("LoadService.AddVehicleToLoad");
-						respServices = await Tools.rest_client(Tools.url_endpoint + "Load/AddVehicleToLoad", "POST", req);						
-					}                 
-					catch
-					{
-						throw;
-					}	
+					Tools.SetAlternateMetaData("LoadService.AddVehicleToLoad");
+					respServices = await Tools.rest_client(Tools.url_endpoint + "Load/AddVehicleToLoad", "POST", req);						
 				}
 
 				if(respServices.status_code == 200)
@@ -205,15 +184,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
 				catch
 				{
 					//Try to do another way
-					try
-					{
-						Tools.SetAlternateMetaData("LoadService.ChangeLoadStatus");
-						respServices = await Tools.rest_client(Tools.url_endpoint + "Load/ChangeLoadStatus", "POST", req);						
-					}                 
-					catch
-					{
-						throw;
-					}	
+					Tools.SetAlternateMetaData("LoadService.ChangeLoadStatus");
+					respServices = await Tools.rest_client(Tools.url_endpoint + "Load/ChangeLoadStatus", "POST", req);						
 				}
 				
 				if (respServices.status_code == 200)
@@ -304,15 +276,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
 				catch
 				{
 					//Try to do another way
-					try
-					{
-						Tools.SetAlternateMetaData("LoadService.GetAddVehiclePageLookups");
-						respServices = await Tools.rest_client(Tools.url_endpoint + "Load/GetAddVehiclePageLookups", "POST", req);						
-					}                 
-					catch
-					{
-						throw;
-					}	
+					Tools.SetAlternateMetaData("LoadService.GetAddVehiclePageLookups");
+					respServices = await Tools.rest_client(Tools.url_endpoint + "Load/GetAddVehiclePageLookups", "POST", req);						
 				}
 				
 				if (respServices.status_code == 200)
@@ -352,15 +317,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
 				catch
 				{
 					//Try to do another way
-					try
-					{
-						Tools.SetAlternateMetaData("LoadService.RemoveVehicleFromLoad");
-						respServices = await Tools.rest_client(Tools.url_endpoint + "Load/RemoveVehicleFromLoad", "POST", req);						
-					}                 
-					catch
-					{
-						throw;
-					}	
+					Tools.SetAlternateMetaData("LoadService.RemoveVehicleFromLoad");
+					respServices = await Tools.rest_client(Tools.url_endpoint + "Load/RemoveVehicleFromLoad", "POST", req);						
 				}
 				
 				if (respServices.status_code == 200)
@@ -402,15 +360,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
                 catch
                 {
                     //Try to do another way
-                    try
-                    {
-                        Tools.SetAlternateMetaData("LoadService.ChangeLoadStatusOnLoadList");
-                        respServices = await Tools.rest_client(Tools.url_endpoint + "Load/ChangeLoadStatusOnLoadList", "POST", req);
-                    }
-                    catch
-                    {
-                        throw;
-                    }
+                    Tools.SetAlternateMetaData("LoadService.ChangeLoadStatusOnLoadList");
+                    respServices = await Tools.rest_client(Tools.url_endpoint + "Load/ChangeLoadStatusOnLoadList", "POST", req);
                 }
 
                 if (respServices.status_code == 200)
@@ -431,7 +382,7 @@ namespace CYVOVAN.Mobile.ePOD.Services
 		/// receipt strings are wrapped even when they are null or empty. A 200 response can still
 		/// carry false in its body, and that value is passed back to the caller.
 		/// </summary>
-		public async Task<bool> DeliverVehicles(int truckDispatchId, string mobileGroupByKey, List<LoadVehicleModel> vehicles, string acceptSig, string rejectSig, string signorName, string dealerDeliveryReceipt, bool isKeptCash, decimal kepCashAmount, bool isSafePlace, string safePlaceComments)
+		public async Task<bool> DeliverVehicles(int truckDispatchId, string mobileGroupByKey, List<LoadVehicleModel> vehicles, string acceptSig, string rejectSig, string signorName, string dealerDeliveryReceipt, bool isKeptCash, decimal keptCashAmount, bool isSafePlace, string safePlaceComments)
 		{
 			try 
 			{				
@@ -446,7 +397,7 @@ namespace CYVOVAN.Mobile.ePOD.Services
 					SignatureTypeId = SignatureTypes.Dealer_Signature,
                     SignorName = signorName,
 					MobileGroupByKey = mobileGroupByKey,
-					KeptCashAmount = kepCashAmount,
+					KeptCashAmount = keptCashAmount,
 					IsKeptCash = isKeptCash,
 					IsSafePlace = isSafePlace,
 					SafePlaceComments = safePlaceComments,
@@ -462,15 +413,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
 				catch
 				{
 						//Try to do another way
-						try
-						{
-							Tools.SetAlternateMetaData("LoadService.DeliverVehicles");
-							respServices = await Tools.rest_client(Tools.url_endpoint + "Load/DeliverVehicles", "POST", req);						
-						}                 
-						catch
-						{
-							throw;
-						}
+						Tools.SetAlternateMetaData("LoadService.DeliverVehicles");
+						respServices = await Tools.rest_client(Tools.url_endpoint + "Load/DeliverVehicles", "POST", req);						
 				}
 				
 				if (respServices.status_code == 200)
@@ -503,15 +447,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
 				catch
 				{
 						//Try to do another way
-						try
-						{
-							Tools.SetAlternateMetaData("LoadService.GetInspectionPageLookups");
-							respServices = await Tools.rest_client(Tools.url_endpoint + "Load/GetInspectionPageLookups", "POST", req);						
-						}                 
-						catch
-						{
-							throw;
-						}
+						Tools.SetAlternateMetaData("LoadService.GetInspectionPageLookups");
+						respServices = await Tools.rest_client(Tools.url_endpoint + "Load/GetInspectionPageLookups", "POST", req);						
 				}
 				
 				if (respServices.status_code == 200)
@@ -550,15 +487,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
 				catch
 				{
 					//Try to do another way
-					try
-					{
-						Tools.SetAlternateMetaData("LoadService.SaveVehicleInspections");
-						respServices = await Tools.rest_client(Tools.url_endpoint + "Load/SaveVehicleInspections", "POST", req);						
-					}                 
-					catch
-					{
-						throw;
-					}
+					Tools.SetAlternateMetaData("LoadService.SaveVehicleInspections");
+					respServices = await Tools.rest_client(Tools.url_endpoint + "Load/SaveVehicleInspections", "POST", req);						
 				}
 				if (respServices.status_code == 200)
 				{
@@ -592,15 +522,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
 				catch
 				{
 					//Try to do another way
-					try
-					{
-						Tools.SetAlternateMetaData("LoadService.GetInspectionDamageCount");
-						respServices = await Tools.rest_client(Tools.url_endpoint + "Load/GetInspectionDamageCount", "POST", req);						
-					}                 
-					catch
-					{
-						throw;
-					}
+					Tools.SetAlternateMetaData("LoadService.GetInspectionDamageCount");
+					respServices = await Tools.rest_client(Tools.url_endpoint + "Load/GetInspectionDamageCount", "POST", req);						
 				}
 				
 				if (respServices.status_code == 200)
@@ -641,15 +564,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
 				catch
 				{
 					//Try to do another way
-					try
-					{
-						Tools.SetAlternateMetaData("LoadService.SendInspectionDamageReport");
-						respServices = await Tools.rest_client(Tools.url_endpoint + "Load/SendInspectionDamageReport", "POST", req);						
-					}                 
-					catch
-					{
-						throw;
-					}
+					Tools.SetAlternateMetaData("LoadService.SendInspectionDamageReport");
+					respServices = await Tools.rest_client(Tools.url_endpoint + "Load/SendInspectionDamageReport", "POST", req);						
 				}
 				
 				if (respServices.status_code == 200)
@@ -683,15 +599,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
 				catch
 				{
 						//Try to do another way
-						try
-						{
-							Tools.SetAlternateMetaData("LoadService.SaveDealerDetailInfo");
-							respServices = await Tools.rest_client(Tools.url_endpoint + "Load/SaveDealerDetailInfo", "POST", req);						
-						}                 
-						catch
-						{
-							throw;
-						}
+						Tools.SetAlternateMetaData("LoadService.SaveDealerDetailInfo");
+						respServices = await Tools.rest_client(Tools.url_endpoint + "Load/SaveDealerDetailInfo", "POST", req);						
 				}
 				
 				if (respServices.status_code == 200)
@@ -727,15 +636,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
 				catch
 				{
 					//Try to do another way
-					try
-					{
-						Tools.SetAlternateMetaData("LoadService.SendGPRSLocationInfo");
-						respServices = await Tools.rest_client(Tools.url_endpoint + "Load/SendGPRSLocationInfo", "POST", req);						
-					}                 
-					catch
-					{
-						throw;
-					}
+					Tools.SetAlternateMetaData("LoadService.SendGPRSLocationInfo");
+					respServices = await Tools.rest_client(Tools.url_endpoint + "Load/SendGPRSLocationInfo", "POST", req);						
 				}
 				
 				if (respServices.status_code == 200)
@@ -789,15 +691,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
 				catch
 				{
 						//Try to do another way
-						try
-						{
-							Tools.SetAlternateMetaData("LoadService.SaveGateSignature");
-							respServices = await Tools.rest_client(Tools.url_endpoint + "Load/SaveGateSignature", "POST", req);						
-						}                 
-						catch
-						{
-							throw;
-						}
+						Tools.SetAlternateMetaData("LoadService.SaveGateSignature");
+						respServices = await Tools.rest_client(Tools.url_endpoint + "Load/SaveGateSignature", "POST", req);						
 				}
 				
 				if (respServices.status_code == 200)
@@ -832,15 +727,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
 				catch
 				{
 						//Try to do another way
-						try
-						{
-							Tools.SetAlternateMetaData("LoadService.GetDamageListByLoadByDealer");
-							respServices = await Tools.rest_client(Tools.url_endpoint + "Load/GetDamageListByLoadByDealer", "POST", req);						
-						}                 
-						catch
-						{
-							throw;
-						}
+						Tools.SetAlternateMetaData("LoadService.GetDamageListByLoadByDealer");
+						respServices = await Tools.rest_client(Tools.url_endpoint + "Load/GetDamageListByLoadByDealer", "POST", req);						
 				}
 
 
@@ -880,15 +768,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
 				catch
 				{
 						//Try to do another way
-						try
-						{
-							Tools.SetAlternateMetaData("LoadService.GetDamageListByLoad");
-							respServices = await Tools.rest_client(Tools.url_endpoint + "Load/GetDamageListByLoad", "POST", req);						
-						}                 
-						catch
-						{
-							throw;
-						}
+						Tools.SetAlternateMetaData("LoadService.GetDamageListByLoad");
+						respServices = await Tools.rest_client(Tools.url_endpoint + "Load/GetDamageListByLoad", "POST", req);						
 				}
 
 				if (respServices.status_code == 200)

@@ -57,7 +57,6 @@ namespace CYVOVAN.Mobile.ePOD.Services
 
 			string jsonData = Utility.Tools.serialize_json(requestObj);
 			StringContent content = null;
-            RestResponseModel respData = new RestResponseModel();
 
 			client.CancelPendingRequests();
 
@@ -76,7 +75,7 @@ namespace CYVOVAN.Mobile.ePOD.Services
 
 				// Only exactly 200 counts as success; other 2xx codes fall into the empty-response
 				// path.
-				if ((int)respData_result.StatusCode != (int)200)
+				if ((int)respData_result.StatusCode != 200)
 				{
 					throw new Exception("Bad Status Code");
 				}
@@ -89,8 +88,7 @@ namespace CYVOVAN.Mobile.ePOD.Services
 			}
 			catch (Exception e)
 			{
-				GetMetaDataResponse GetMetaDataResponseObj = new GetMetaDataResponse();
-				return GetMetaDataResponseObj;
+				return new GetMetaDataResponse();
 			}
 			finally
 			{
@@ -100,7 +98,7 @@ namespace CYVOVAN.Mobile.ePOD.Services
 					{
 						client.Dispose();
 					}
-					catch (Exception e1234)
+					catch (Exception)
 					{ }
 				}
 			}
@@ -128,15 +126,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
                 }
                 catch
                 {
-                    try
-                    {
-                        Utility.Tools.SetAlternateMetaData("LoginService.Login");
-                        respServices = await Utility.Tools.rest_client(Utility.Tools.url_endpoint + "Login", "POST", req);
-                    }
-                    catch
-                    {
-                        throw;
-                    }
+                    Utility.Tools.SetAlternateMetaData("LoginService.Login");
+                    respServices = await Utility.Tools.rest_client(Utility.Tools.url_endpoint + "Login", "POST", req);
 
                 }
 
@@ -176,15 +167,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
                 }
                 catch
                 {
-                    try
-                    {
-                        Utility.Tools.SetAlternateMetaData("LoginService.GetUserTrucks");
-                        respServices = await Utility.Tools.rest_client(Utility.Tools.url_endpoint + "Login/GetUserTrucks", "POST", req);
-                    }
-                    catch
-                    {
-                        throw;
-                    }
+                    Utility.Tools.SetAlternateMetaData("LoginService.GetUserTrucks");
+                    respServices = await Utility.Tools.rest_client(Utility.Tools.url_endpoint + "Login/GetUserTrucks", "POST", req);
 
                 }
 
@@ -210,7 +194,7 @@ namespace CYVOVAN.Mobile.ePOD.Services
         /// The userId argument is never put into the request; only the message and CurrentUser are
         /// sent.
         /// </summary>
-        public async Task<bool> SendMesssageToUser(string message, int userId)
+        public async Task<bool> SendMessageToUser(string message, int userId)
         {
             try
             {
@@ -224,15 +208,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
                 }
                 catch
                 {
-                    try
-                    {
-                        Utility.Tools.SetAlternateMetaData("LoginService.SendMessageToDevice");
-                        respServices = await Utility.Tools.rest_client(Utility.Tools.url_endpoint + "Login/SendMessageToDevice", "POST", req);
-                    }
-                    catch
-                    {
-                        throw;
-                    }
+                    Utility.Tools.SetAlternateMetaData("LoginService.SendMessageToDevice");
+                    respServices = await Utility.Tools.rest_client(Utility.Tools.url_endpoint + "Login/SendMessageToDevice", "POST", req);
 
                 }
 
@@ -267,15 +244,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
                 }
                 catch
                 {
-                    try
-                    {
-                        Utility.Tools.SetAlternateMetaData("LoginService.GetUserState");
-                        respServices = await Utility.Tools.rest_client(Utility.Tools.url_endpoint + "Login/GetUserState", "POST", req);
-                    }
-                    catch
-                    {
-                        throw;
-                    }
+                    Utility.Tools.SetAlternateMetaData("LoginService.GetUserState");
+                    respServices = await Utility.Tools.rest_client(Utility.Tools.url_endpoint + "Login/GetUserState", "POST", req);
 
                 }
 
@@ -312,15 +282,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
                 }
                 catch
                 {
-                    try
-                    {
-                        Utility.Tools.SetAlternateMetaData("LoginService.RegisterDevice");
-                        respServices = await Utility.Tools.rest_client(Utility.Tools.url_endpoint + "Login/RegisterDevice", "POST", req);
-                    }
-                    catch
-                    {
-                        throw;
-                    }
+                    Utility.Tools.SetAlternateMetaData("LoginService.RegisterDevice");
+                    respServices = await Utility.Tools.rest_client(Utility.Tools.url_endpoint + "Login/RegisterDevice", "POST", req);
 
                 }
 
@@ -354,15 +317,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
                 }
                 catch
                 {
-                    try
-                    {
-                        Utility.Tools.SetAlternateMetaData("LoginService.RegisterUser");
-                        respServices = await Utility.Tools.rest_client(Utility.Tools.url_endpoint + "Login/RegisterUser", "POST", req);
-                    }
-                    catch
-                    {
-                        throw;
-                    }
+                    Utility.Tools.SetAlternateMetaData("LoginService.RegisterUser");
+                    respServices = await Utility.Tools.rest_client(Utility.Tools.url_endpoint + "Login/RegisterUser", "POST", req);
 
                 }
 
@@ -395,15 +351,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
                 }
                 catch
                 {
-                    try
-                    {
-                        Utility.Tools.SetAlternateMetaData("LoginService.SendMessageToDeviceByTruck");
-                        respServices = await Utility.Tools.rest_client(Utility.Tools.url_endpoint + "Login/SendMessageToDeviceByTruck", "POST", req);
-                    }
-                    catch
-                    {
-                        throw;
-                    }
+                    Utility.Tools.SetAlternateMetaData("LoginService.SendMessageToDeviceByTruck");
+                    respServices = await Utility.Tools.rest_client(Utility.Tools.url_endpoint + "Login/SendMessageToDeviceByTruck", "POST", req);
 
                 }
 
@@ -439,15 +388,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
                 }
                 catch
                 {
-                    try
-                    {
-                        Utility.Tools.SetAlternateMetaData("LoginService.SaveDriverSignature");
-                        respServices = await Utility.Tools.rest_client(Utility.Tools.url_endpoint + "Login/SaveDriverSignature", "POST", req);
-                    }
-                    catch
-                    {
-                        throw;
-                    }
+                    Utility.Tools.SetAlternateMetaData("LoginService.SaveDriverSignature");
+                    respServices = await Utility.Tools.rest_client(Utility.Tools.url_endpoint + "Login/SaveDriverSignature", "POST", req);
 
                 }
 
@@ -482,15 +424,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
                 }
                 catch
                 {
-                    try
-                    {
-                        Utility.Tools.SetAlternateMetaData("LoginService.NotificationResolve");
-                        respServices = await Utility.Tools.rest_client(Utility.Tools.url_endpoint + "Login/NotificationResolve", "POST", req);
-                    }
-                    catch
-                    {
-                        throw;
-                    }
+                    Utility.Tools.SetAlternateMetaData("LoginService.NotificationResolve");
+                    respServices = await Utility.Tools.rest_client(Utility.Tools.url_endpoint + "Login/NotificationResolve", "POST", req);
 
                 }
 
@@ -529,15 +464,8 @@ namespace CYVOVAN.Mobile.ePOD.Services
                 }
                 catch
                 {
-                    try
-                    {
-                        Utility.Tools.SetAlternateMetaData("LoginService.GetUserNotifications");
-                        respServices = await Utility.Tools.rest_client(Utility.Tools.url_endpoint + "Login/GetUserNotifications", "POST", req);
-                    }
-                    catch
-                    {
-                        throw;
-                    }
+                    Utility.Tools.SetAlternateMetaData("LoginService.GetUserNotifications");
+                    respServices = await Utility.Tools.rest_client(Utility.Tools.url_endpoint + "Login/GetUserNotifications", "POST", req);
 
                 }
 

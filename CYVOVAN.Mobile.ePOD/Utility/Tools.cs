@@ -102,16 +102,16 @@ namespace CYVOVAN.Mobile.ePOD.Utility
             return null;
         }
       }
-      catch (Exception httpClientRequestExcption)
+      catch (Exception httpClientRequestException)
       {
         client.Dispose ();
-        if (httpClientRequestExcption.GetType() == typeof(TaskCanceledException)) 
+        if (httpClientRequestException.GetType() == typeof(TaskCanceledException)) 
         {            
           throw new Exception("Could not connect to the server. Attempt Timed Out");
         }
         else 
         {
-          throw httpClientRequestExcption;
+          throw httpClientRequestException;
         }
         
       }
@@ -213,7 +213,7 @@ namespace CYVOVAN.Mobile.ePOD.Utility
       try
       {
 
-        var serviceUrl = (await GetAlternateMetaData(message)).MetaDatas.FirstOrDefault(x => x.MetaDataTypeId == 1);
+        var serviceUrl = (await GetAlternateMetaData(message)).MetaDatas.FirstOrDefault(x => x.MetaDataTypeId == (int)MetaDataType.ALT_SERVICE_URL);
         if (serviceUrl != null)
         {
           url_endpoint = serviceUrl.MetaDataValue;        

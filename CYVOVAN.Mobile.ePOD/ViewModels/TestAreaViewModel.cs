@@ -48,7 +48,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
         public async void SendMessage()
         {
             // Message may be null when nothing has been typed; it is passed through unchecked.
-            await LoginService.SendMesssageToUser(Message, LoginService.GetCurrentUser().UserId);
+            await LoginService.SendMessageToUser(Message, LoginService.GetCurrentUser().UserId);
             DialogService.Alert("Wait for it!");
         }
 
