@@ -426,7 +426,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
             {
                 // Vehicles whose VehicleStatusId is 21 or 2 are left out in both branches, so they
                 // can never be delivered from this screen.
-                this.Vehicles = new ObservableCollection<LoadVehicleModel>(loadDetails.vehicles.Where(x => ((x.VehicleStatusId != 21) && (x.VehicleStatusId != 2))).ToList());
+                this.Vehicles = new ObservableCollection<LoadVehicleModel>(loadDetails.vehicles.Where(x => ((x.VehicleStatusId != (int)VehicleStatusType.Vehicle_Rejected) && (x.VehicleStatusId != (int)VehicleStatusType.Delivery))).ToList());
                 // With no dealer selected, STI and kept cash are both turned off and the dealer
                 // display fields are left unset.
                 IsSTI = false;
@@ -434,7 +434,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
             }
             else
             {
-                this.Vehicles = new ObservableCollection<LoadVehicleModel>(loadDetails.vehicles.Where(x => x.MobileGroupByKey == mobileGroupByKey && ((x.VehicleStatusId != 21) && (x.VehicleStatusId != 2))).ToList());
+                this.Vehicles = new ObservableCollection<LoadVehicleModel>(loadDetails.vehicles.Where(x => x.MobileGroupByKey == mobileGroupByKey && ((x.VehicleStatusId != (int)VehicleStatusType.Vehicle_Rejected) && (x.VehicleStatusId != (int)VehicleStatusType.Delivery))).ToList());
                 // Single throws unless exactly one dealer has this key. That exception is not
                 // caught here.
                 var dealer = loadDetails.dealers.Where(x => x.MobileGroupByKey == mobileGroupByKey).Single();

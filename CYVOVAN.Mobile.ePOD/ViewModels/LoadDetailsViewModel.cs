@@ -175,8 +175,8 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
 				LoadList = new ObservableCollection<IKeyValue> ();
 
 				// Adding VINs is hidden for status 5, 6 and 2, or when the load does not allow
-				// mobile add. After a status change only 5 and 2 are checked.
-				if(LoadDetails.TruckDispatchStatusTypeId == 5 || LoadDetails.TruckDispatchStatusTypeId == 6 || LoadDetails.TruckDispatchStatusTypeId == 2 || !LoadDetails.IsMobileAddVin)
+				// mobile add.
+				if(LoadDetails.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.DELIVERED || LoadDetails.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.PARTIAL_DELIVERED || LoadDetails.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.LOAD_DISPATCHED || !LoadDetails.IsMobileAddVin)
 				{
 					IsAddVisible = false;
 				}
@@ -308,7 +308,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
 			// prefetches the damage list into Tools.CurrentDamageList. It then opens the signature
 			// screen and never changes status here. A failed fetch alerts and stops before the
 			// navigation.
-			if ((LoadDetails.TruckDispatchStatusTypeId == 1 || LoadDetails.TruckDispatchStatusTypeId == 8) && LoadDetails.IsGateSignature == true)
+			if ((LoadDetails.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.WAITING_DISPATCH || LoadDetails.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.READY_FOR_DISPATCH) && LoadDetails.IsGateSignature == true)
 			{
 				try
 				{
@@ -338,7 +338,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
 				ShowViewModel<GrabGateSignatureViewModel> (new { truckDispatchId = LoadDetails.TruckDispatchId });
 				return;
 			}
-			else if (LoadDetails.TruckDispatchStatusTypeId == 1 || LoadDetails.TruckDispatchStatusTypeId == 8)
+			else if (LoadDetails.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.WAITING_DISPATCH || LoadDetails.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.READY_FOR_DISPATCH)
 			{
 				message =  "Are you sure you want to dispatch the load?";
 			}
@@ -374,7 +374,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
 			if (!await DialogService.ConfirmAsync(config)) return;
 
 			// Check if we are already in driver inspections
-			if (LoadDetails.TruckDispatchStatusTypeId == 6 || LoadDetails.TruckDispatchStatusTypeId == 2) {
+			if (LoadDetails.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.PARTIAL_DELIVERED || LoadDetails.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.LOAD_DISPATCHED) {
 
 				// Next step will be delivery accept into a vehicle, or dealer 
 				Tools.SetStoredObject(LoadDetails);
@@ -445,7 +445,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
 				// Replacing it also raises LoadList so bound views rebind.
 				LoadList = new ObservableCollection<IKeyValue> ();
 
-				if (LoadDetails.TruckDispatchStatusTypeId == 5 || LoadDetails.TruckDispatchStatusTypeId == 6 || LoadDetails.TruckDispatchStatusTypeId == 2 || !LoadDetails.IsMobileAddVin) {
+				if (LoadDetails.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.DELIVERED || LoadDetails.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.PARTIAL_DELIVERED || LoadDetails.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.LOAD_DISPATCHED || !LoadDetails.IsMobileAddVin) {
 					IsAddVisible = false;
 				} else {
 					IsAddVisible = true;
@@ -483,7 +483,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
 		public async void LegacySetNextStatus()
 		{
 			string message;
-			if(LoadDetails.TruckDispatchStatusTypeId == 1 || LoadDetails.TruckDispatchStatusTypeId == 8)
+			if(LoadDetails.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.WAITING_DISPATCH || LoadDetails.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.READY_FOR_DISPATCH)
 			{
 				message =  "Are you sure you want to dispatch the load?";
 			}
@@ -501,7 +501,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
 			if (!await DialogService.ConfirmAsync(config)) return;
 
 			// Check if we are already in driver inspections
-			if (LoadDetails.TruckDispatchStatusTypeId == 6) {
+			if (LoadDetails.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.PARTIAL_DELIVERED) {
 
 				// Next step will be either delivery acceptance or signature
 				Tools.SetStoredObject(LoadDetails);
@@ -544,7 +544,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
 
 				LoadList = new ObservableCollection<IKeyValue> ();
 
-				if(LoadDetails.TruckDispatchStatusTypeId == 5 || LoadDetails.TruckDispatchStatusTypeId == 6 || LoadDetails.TruckDispatchStatusTypeId == 2 || !LoadDetails.IsMobileAddVin)
+				if(LoadDetails.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.DELIVERED || LoadDetails.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.PARTIAL_DELIVERED || LoadDetails.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.LOAD_DISPATCHED || !LoadDetails.IsMobileAddVin)
 				{
 					IsAddVisible = false;
 				}

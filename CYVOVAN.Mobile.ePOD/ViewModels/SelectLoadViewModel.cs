@@ -39,8 +39,8 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
                 VinCount = value.Sum(x => x.VehicleCount);
                 // Status 1 and status 8 both count as waiting; the same pair decides whether
                 // ProgressLoad dispatches a load or opens its details.
-                WaitingLoadsCount = value.Where(x => x.TruckDispatchStatusTypeId == 1 || x.TruckDispatchStatusTypeId == 8).Count();
-                DispatchedLoadsCount = value.Where(x => x.TruckDispatchStatusTypeId == 2).Count();
+                WaitingLoadsCount = value.Where(x => x.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.WAITING_DISPATCH || x.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.READY_FOR_DISPATCH).Count();
+                DispatchedLoadsCount = value.Where(x => x.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.LOAD_DISPATCHED).Count();
                 if (value.Count == 0)
                 {
                     ListIsEmpty = true;
@@ -67,7 +67,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
                     Line1Text = String.Format("{0} {1}, {2} {3}", SelectedLoad.CenterAddress, SelectedLoad.City, SelectedLoad.CenterStateAbbrev, selectedLoad.CenterZipCode);
                     // Any status other than 2 reads as "Waiting", including statuses that are not
                     // counted in WaitingLoadsCount.
-                    Line2Text = String.Format("{0} {1} | ${2}", (SelectedLoad.TruckDispatchStatusTypeId == 2 ? "Dispatched" : "Waiting"), SelectedLoad.LoadStatusDate.ToString("MM/dd/yy"), SelectedLoad.Rate.ToString());
+                    Line2Text = String.Format("{0} {1} | ${2}", (SelectedLoad.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.LOAD_DISPATCHED ? "Dispatched" : "Waiting"), SelectedLoad.LoadStatusDate.ToString("MM/dd/yy"), SelectedLoad.Rate.ToString());
                 }
                 else
                 {
@@ -238,7 +238,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
            int NotificationCount = 0;
            if (Tools.UserInfo.Notifications != null)
            {
-               NotificationCount = Tools.UserInfo.Notifications.Count(x => x.NotificationPriorityTypeID == 3);
+               NotificationCount = Tools.UserInfo.Notifications.Count(x => x.NotificationPriorityTypeID == (int)NotificationPriorityType.REQUIRED);
            }
            if (Tools.UserInfo.Notifications != null && Tools.UserInfo.Notifications.Count > 0)
            {
@@ -336,7 +336,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
             int NotificationCount = 0;
             if (Tools.UserInfo.Notifications != null)
             {
-                NotificationCount = Tools.UserInfo.Notifications.Count(x => x.NotificationPriorityTypeID == 3);
+                NotificationCount = Tools.UserInfo.Notifications.Count(x => x.NotificationPriorityTypeID == (int)NotificationPriorityType.REQUIRED);
             }
             if (Tools.UserInfo.Notifications != null && Tools.UserInfo.Notifications.Count > 0)
             {
@@ -347,7 +347,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
             }
             bool confirmed = false;
             // This throws NullReferenceException if nothing is selected.
-            if (SelectedLoad.TruckDispatchStatusTypeId == 1 || SelectedLoad.TruckDispatchStatusTypeId == 8)
+            if (SelectedLoad.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.WAITING_DISPATCH || SelectedLoad.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.READY_FOR_DISPATCH)
             {
                 if (SelectedLoad.IsGateSignature == true)
                 {
@@ -420,7 +420,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
                 // is always waiting, so it always resolves to LOAD_DISPATCHED.
                 var response = await loadService.ChangeLoadStatusOnLoadList(SelectedLoad.TruckDispatchId,
                    DateTime.UtcNow,
-                   (SelectedLoad.TruckDispatchStatusTypeId == 1 || SelectedLoad.TruckDispatchStatusTypeId == 8) ? TruckDispatchStatusType.LOAD_DISPATCHED : TruckDispatchStatusType.DELIVERED,
+                   (SelectedLoad.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.WAITING_DISPATCH || SelectedLoad.TruckDispatchStatusTypeId == (int)TruckDispatchStatusType.READY_FOR_DISPATCH) ? TruckDispatchStatusType.LOAD_DISPATCHED : TruckDispatchStatusType.DELIVERED,
                    LoginService.GetCurrentUser().CenterId);
                 // The server's reply replaces the whole list, which refreshes the counts and
                 // resets the selection to the first load.
@@ -459,7 +459,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
             int NotificationCount = 0;
             if (Tools.UserInfo.Notifications != null)
             {
-                NotificationCount = Tools.UserInfo.Notifications.Count(x => x.NotificationPriorityTypeID == 3);
+                NotificationCount = Tools.UserInfo.Notifications.Count(x => x.NotificationPriorityTypeID == (int)NotificationPriorityType.REQUIRED);
             }
             if (Tools.UserInfo.Notifications != null && Tools.UserInfo.Notifications.Count > 0)
             {

@@ -81,7 +81,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
 		public void OnViewInspection()
 		{
 			bool bRemovableFromLoad = false;
-			if (vehicle.VehicleStatusId != 1)//	Not allow to delete a VIN, while the truck has gone pass the yard
+			if (vehicle.VehicleStatusId != (int)VehicleStatusType.Dispatch)//	Not allow to delete a VIN, while the truck has gone pass the yard
 			{
 				bRemovableFromLoad = Parent.LoadDetails.CanDamagedVINBeRemovedFromLoad;
 			}

@@ -182,7 +182,7 @@ namespace BackOffice
                 : (VehicleStatusType?)null;
             if (vehicleStatus == null)
                 return;
-            foreach (var vehicle in Data.Vehicles.Where(v => v.TruckDispatchId == load.TruckDispatchId && v.VehicleStatusId != 2 && v.VehicleStatusId != 21))
+            foreach (var vehicle in Data.Vehicles.Where(v => v.TruckDispatchId == load.TruckDispatchId && v.VehicleStatusId != (int)VehicleStatusType.Delivery && v.VehicleStatusId != (int)VehicleStatusType.Vehicle_Rejected))
                 SetVehicleStatus(vehicle, vehicleStatus.Value);
         }
 
@@ -455,7 +455,7 @@ namespace BackOffice
                 foreach (var rejected in r.RejectedVINs)
                     SetVehicleStatus(VehicleOf(rejected.VehicleId), VehicleStatusType.Vehicle_Rejected);
                 Data.Deliveries.Add(r);
-                var delivered = Data.Vehicles.Where(v => v.TruckDispatchId == load.TruckDispatchId).All(v => v.VehicleStatusId == 2 || v.VehicleStatusId == 21);
+                var delivered = Data.Vehicles.Where(v => v.TruckDispatchId == load.TruckDispatchId).All(v => v.VehicleStatusId == (int)VehicleStatusType.Delivery || v.VehicleStatusId == (int)VehicleStatusType.Vehicle_Rejected);
                 SetLoadStatus(load, delivered ? TruckDispatchStatusType.DELIVERED : TruckDispatchStatusType.PARTIAL_DELIVERED, DateTime.UtcNow);
                 return true;
             });
