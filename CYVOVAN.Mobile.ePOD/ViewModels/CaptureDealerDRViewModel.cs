@@ -98,7 +98,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
         {
             // Reads the parent from the shared Tools.CurrentParent. If that is not a
             // DeliveryAcceptanceMainViewModel, Parent becomes null and the next line throws.
-            Parent = (CYVOVAN.Mobile.ePOD.Utility.Tools.CurrentParent as DeliveryAcceptanceMainViewModel);
+            Parent = Tools.CurrentParent as DeliveryAcceptanceMainViewModel;
             // The parent screen's STI section is hidden while this screen is shown.
             Parent.IsSTIVisible = false;
             Setup();
@@ -109,28 +109,15 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
         /// </summary>
         public async void Setup()
         {
+            try
             {
-                // Builds a one-item list with an empty image and id 0, which is not used
-                // afterwards.
-                List<CYVOVAN.Mobile.Models.Image64> dt = new List<CYVOVAN.Mobile.Models.Image64>();
-                CYVOVAN.Mobile.Models.Image64 il = new CYVOVAN.Mobile.Models.Image64();
-                il.base64 = "";
-                il.id = 0;
-                dt.Add(il);
-                {
-                    try
-                    {
-
-                        // Hides any loading indicator that may still be showing once setup ends.
-                        BaseViewModel.DialogService.HideLoading();
-                    }
-                    catch (Exception ex)
-                    {
-                        BaseViewModel.DialogService.HideLoading();
-                        BaseViewModel.DialogService.Alert(ex.Message, null, null);
-                    }
-                }
-
+                // Hides any loading indicator that may still be showing once setup ends.
+                BaseViewModel.DialogService.HideLoading();
+            }
+            catch (Exception ex)
+            {
+                BaseViewModel.DialogService.HideLoading();
+                BaseViewModel.DialogService.Alert(ex.Message, null, null);
             }
         }
 

@@ -113,19 +113,12 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
         }
 
         /// <summary>
-        /// Runs from Init() and hides any loading dialog left open by the previous screen; the
-        /// image list built here is local and is never used after this method returns.
+        /// Runs from Init() and hides any loading dialog left open by the previous screen.
         /// </summary>
         public async void Setup()
         {
             try
             {
-                var images = new List<Image64>();
-                var o = new Image64();
-                o.base64 = "";
-                o.id = 0;
-                images.Add(o);
-
                 BaseViewModel.DialogService.HideLoading();
             }
             catch (Exception ex)

@@ -85,8 +85,8 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
                     // so it marks the first run.
                     if (DeviceIDString.Equals("UNK"))
                     {
-                        Guid g = Guid.NewGuid();
-                        CrossSettings.Current.AddOrUpdateValue("ePODDeivceID", g.ToString());
+                        Guid guid = Guid.NewGuid();
+                        CrossSettings.Current.AddOrUpdateValue("ePODDeivceID", guid.ToString());
                         // Read back after saving so the ID that is used is the one actually
                         // stored.
                         DeviceIDString = CrossSettings.Current.GetValueOrDefault("ePODDeivceID", "UNK");

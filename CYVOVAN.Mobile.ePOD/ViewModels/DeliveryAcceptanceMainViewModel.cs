@@ -275,16 +275,16 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
             }
         }
 
-        private string dealerAddresss;
+        private string dealerAddress;
         public string DealerAddress
         {
             get
             {
-                return this.dealerAddresss;
+                return this.dealerAddress;
             }
             set
             {
-                this.dealerAddresss = value;
+                this.dealerAddress = value;
                 this.RaisePropertyChanged(() => this.DealerAddress);
             }
         }
@@ -675,8 +675,6 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
         public async Task<Boolean> VinIsNotAccepted()
         {
             // Always returns true once the alert has been dismissed.
-            var confirmed = true;
-
             AlertConfig config = new AlertConfig
             {
                 OkText = "Ok",
@@ -684,7 +682,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
                 Title = "Rejected VIN"
             };
             await DialogService.AlertAsync(config);
-            return confirmed;
+            return true;
         }
 
         public decimal UpdateKeptCashAmount()
@@ -774,7 +772,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
             // IsSafePlace and SafePlaceComments keep their current values.
             if (IsSafePlaceNeeded)
             {
-                var rx = await DialogService.PromptAsync(new PromptConfig()
+                var result = await DialogService.PromptAsync(new PromptConfig()
                 .SetInputMode(InputType.Name)
                 .SetTitle("Is the dropoff location Safe? If no, please enter comments")
                 .SetIsCancellable(true)
@@ -782,7 +780,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
                 .SetCancelText("No")
                 );
                 // Cancelling the prompt means "No", which marks the location as unsafe.
-                if (! SafePlaceResult(rx))
+                if (! SafePlaceResult(result))
                 {
                     return;
                 }

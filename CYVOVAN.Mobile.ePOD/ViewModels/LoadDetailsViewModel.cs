@@ -314,13 +314,13 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
 				{
 					message =  "This load requires a gate inspection signature after all driver inspections entered. Are all inpections entered?";
 
-					var response = new ConfirmConfig { 
+					var confirmConfig = new ConfirmConfig { 
 						OkText = "Yes",
 						CancelText = "No",
 						Message = message,
 						Title = "Ready for Signature"
 					};
-					if (!await DialogService.ConfirmAsync(response)) return;
+					if (!await DialogService.ConfirmAsync(confirmConfig)) return;
 
 					DialogService.ShowLoading ("Loading...");
 					var damageListResponse = await LoadService.GetDamageListByLoad(LoadDetails.TruckDispatchId);

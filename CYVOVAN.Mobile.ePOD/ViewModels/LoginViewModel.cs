@@ -43,31 +43,31 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
           DialogService.Alert("Please enter your password.", "Login Error", "OK");
           return false;
         }
-        var IOS = false;
+        var isIOS = false;
         if (CrossDeviceInfo.Current.Platform == Plugin.DeviceInfo.Abstractions.Platform.iOS){
-          IOS = true;
+          isIOS = true;
         }
-        var DID = "";
-        if (IOS)
+        var deviceID = "";
+        if (isIOS)
         {
-          DID = CrossDeviceInfo.Current.Id;
+          deviceID = CrossDeviceInfo.Current.Id;
         }
         else
         {
           // Off iOS the device id is a GUID kept in settings under this key; "UNK" is the
           // missing-value marker, so the same GUID is reused on every later login.
-          DID = CrossSettings.Current.GetValueOrDefault("ePODDeivceID", "UNK");
-          if (DID.Equals("UNK"))
+          deviceID = CrossSettings.Current.GetValueOrDefault("ePODDeivceID", "UNK");
+          if (deviceID.Equals("UNK"))
           {
-            var nID = Guid.NewGuid().ToString();
-            CrossSettings.Current.AddOrUpdateValue("ePODDeivceID", nID);
-            DID = CrossSettings.Current.GetValueOrDefault("ePODDeivceID", "UNK");
+            var guid = Guid.NewGuid().ToString();
+            CrossSettings.Current.AddOrUpdateValue("ePODDeivceID", guid);
+            deviceID = CrossSettings.Current.GetValueOrDefault("ePODDeivceID", "UNK");
           }
         }
         DialogService.ShowLoading("Loading...", MaskType.Black);
         // On success the returned user info replaces Tools.UserInfo, which Submit then reads to
         // pick the next screen.
-        Tools.UserInfo = await LoginService.LoginUser(new string(CoreChars.ToArray()), DID);
+        Tools.UserInfo = await LoginService.LoginUser(new string(CoreChars.ToArray()), deviceID);
         DialogService.HideLoading();
 
         return true;

@@ -82,26 +82,26 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
 
                 DialogService.ShowLoading("Loading...", MaskType.Black);
 
-                var IOS = false;
+                var isIOS = false;
                 if (CrossDeviceInfo.Current.Platform == Plugin.DeviceInfo.Abstractions.Platform.iOS){
-                    IOS = true;
+                    isIOS = true;
                 }
-                var DID = "";
-                if (IOS)
+                var deviceID = "";
+                if (isIOS)
                 {
-                    DID = CrossDeviceInfo.Current.Id;
+                    deviceID = CrossDeviceInfo.Current.Id;
                 }else{
                     // Uses the same settings key and "UNK" marker as login, so the id registered
                     // here is the one later logins send.
-                    DID = CrossSettings.Current.GetValueOrDefault("ePODDeivceID", "UNK");
-                    if (DID.Equals("UNK"))
+                    deviceID = CrossSettings.Current.GetValueOrDefault("ePODDeivceID", "UNK");
+                    if (deviceID.Equals("UNK"))
                     {
-                        var nID = Guid.NewGuid().ToString();
-                        CrossSettings.Current.AddOrUpdateValue("ePODDeivceID", nID);
-                        DID = CrossSettings.Current.GetValueOrDefault("ePODDeivceID", "UNK");
+                        var guid = Guid.NewGuid().ToString();
+                        CrossSettings.Current.AddOrUpdateValue("ePODDeivceID", guid);
+                        deviceID = CrossSettings.Current.GetValueOrDefault("ePODDeivceID", "UNK");
                     }
                 }
-                bool Registered = await LoginService.RegisterDevice(this.FullName, this.Email, this.PhoneNumber, DID, CrossDeviceInfo.Current.Model, CrossDeviceInfo.Current.Platform.ToString(), CrossDeviceInfo.Current.Version);
+                bool Registered = await LoginService.RegisterDevice(this.FullName, this.Email, this.PhoneNumber, deviceID, CrossDeviceInfo.Current.Model, CrossDeviceInfo.Current.Platform.ToString(), CrossDeviceInfo.Current.Version);
                 DialogService.HideLoading();
 
                 // This exact name and phone pair goes straight to login; every other successful

@@ -354,14 +354,13 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
                     try
                     {
                         string message = "This load requires a gate inspection signature after all driver inspections entered. Are all inpections entered?";
-                        var Responses = await DialogService.ConfirmAsync(new ConfirmConfig
+                        confirmed = await DialogService.ConfirmAsync(new ConfirmConfig
                         {
                             OkText = "Yes",
                             CancelText = "No",
                             Message = message,
                             Title = "Ready for Signature"
                         });
-                        confirmed = Responses;
                         if (!confirmed)
                         {
                             return;
@@ -393,14 +392,13 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
                 else
                 {
                     string message = "Are you sure you want to dispatch the load?";
-                    var Response = await DialogService.ConfirmAsync(new ConfirmConfig
+                    confirmed = await DialogService.ConfirmAsync(new ConfirmConfig
                     {
                         OkText = "Yes",
                         CancelText = "No",
                         Message = message,
                         Title = "Progress Load"
                     });
-                    confirmed = Response;
                 }
             }
             else
@@ -493,8 +491,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
         {
             try
             {
-                var gateSignatureResponse = await loadService.GetDamageListByLoad(truckDispatchId);
-                return gateSignatureResponse;
+                return await loadService.GetDamageListByLoad(truckDispatchId);
             }
             catch (Exception ex)
             {
@@ -528,7 +525,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
         {
             get
             {
-                return nextButtonCommand = nextButtonCommand ??
+                return nextButtonCommand ??
                 (nextButtonCommand = new MvxCommand(NextButton_Click));
             }
         }
@@ -543,7 +540,7 @@ namespace CYVOVAN.Mobile.ePOD.ViewModels
         {
             get
             {
-                return prevButtonCommand = prevButtonCommand ??
+                return prevButtonCommand ??
                 (prevButtonCommand = new MvxCommand(PrevButton_Click));
             }
         }
