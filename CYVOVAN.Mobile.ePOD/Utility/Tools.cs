@@ -140,16 +140,14 @@ namespace CYVOVAN.Mobile.ePOD.Utility
     /// <param name="date">Date.</param>
     /// <param name="format">Format. of type DateFormat static class under utility</param>
     public static string changeDateFormat(String date, string format) {
-      DateTime temp = Convert.ToDateTime(date);
-      return temp.ToString(format);
+      return Convert.ToDateTime(date).ToString(format);
     }
 
 		public static string serialize_json (Object obj) {
 			try {
-				var json_string = JsonConvert.SerializeObject (obj, Newtonsoft.Json.Formatting.None, new JsonSerializerSettings () {
+				return JsonConvert.SerializeObject (obj, Newtonsoft.Json.Formatting.None, new JsonSerializerSettings () {
 					NullValueHandling = NullValueHandling.Include
 				});
-				return json_string;
 			} catch (Exception ex) {
 				throw new System.Exception ();
 			}
@@ -184,8 +182,7 @@ namespace CYVOVAN.Mobile.ePOD.Utility
 					throw new System.Exception ();
 				}
 
-				var obj = JsonConvert.DeserializeObject<T> (json_string);
-				return obj;
+				return JsonConvert.DeserializeObject<T> (json_string);
 			} catch (Exception ex) {
 				throw new Exception ();
 			}

@@ -32,7 +32,7 @@ using CYVOVAN.Mobile.Models;
                     {
                         // The VINs are trimmed above, so the result ends at the last visible
                         // character.
-                        vinStr += vin.Trim().Substring(vin.Length - 8) + ", ";
+                        vinStr += vin.Substring(vin.Length - 8) + ", ";
                     }
                     else
                     {
