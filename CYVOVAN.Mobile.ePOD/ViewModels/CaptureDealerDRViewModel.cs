@@ -3,7 +3,6 @@ using MvvmCross.Core.ViewModels;
 using CYVOVAN.Mobile.ePOD.Interfaces;
 using CYVOVAN.Mobile.ePOD.Utility;
 using CYVOVAN.Mobile.ePOD.ViewModels.Base;
-using System.Collections.Generic;
 using CYVOVAN.Mobile.Models;
 
 namespace CYVOVAN.Mobile.ePOD.ViewModels
